@@ -1,0 +1,41 @@
+using System;
+using System.Windows.Forms;
+
+
+
+namespace WinApp
+{
+    static class Program
+    {
+        /// <summary>
+        /// 应用程序的主入口点。
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            // The main window opens only if the init dialog ends with OK; any other result exits
+            // the application.
+            InitForm initForm = new InitForm();
+            if (initForm.ShowDialog() == DialogResult.OK)
+            {
+                Application.Run(new MainForm(initForm.FormPar));
+            }
+
+        }
+        /// <summary>
+        /// This handler is not attached to any event here.
+        /// </summary>
+        static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
+        {
+            if (e.ExceptionObject != null)
+            {
+                Exception error = e.ExceptionObject as Exception;
+                //显示异常 
+                new ThreadExceptionDialog(error).ShowDialog();
+            }
+        }
+    }
+}
