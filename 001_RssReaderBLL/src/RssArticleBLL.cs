@@ -230,7 +230,7 @@ namespace RssReaderBLL
             {
                 return false;
             }
-            return RssArticleDAL.Delete(id, ref deleteCount);
+            return RssArticleDAL.Delete(id, out deleteCount);
         }
         
         /// <summary>
