@@ -55,6 +55,7 @@ namespace WinApp
         public MainForm()
         {
             InitializeComponent();
+            InitAllData();
             InitAll();
         }
 

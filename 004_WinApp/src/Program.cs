@@ -15,6 +15,7 @@ namespace WinApp
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
 
             // The main window opens only if the init dialog ends with OK; any other result exits
             // the application.
@@ -26,7 +27,7 @@ namespace WinApp
 
         }
         /// <summary>
-        /// This handler is not attached to any event here.
+        /// 显示未处理的异常
         /// </summary>
         static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {

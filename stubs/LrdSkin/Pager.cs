@@ -80,7 +80,7 @@ namespace LrdSkin
         private void Redraw()
         {
             _labPage.Text = string.Format("第{0}/{1}页", _PageCount < 1 ? 0 : _PageIndex, _PageCount);
-            _btnFirst.Enabled = _btnPrev.Enabled = _PageIndex > 1;
+            _btnFirst.Enabled = _btnPrev.Enabled = _PageIndex > 1 && _PageCount > 0;
             _btnNext.Enabled = _btnLast.Enabled = _PageIndex < _PageCount;
         }
     }
