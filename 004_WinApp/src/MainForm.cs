@@ -112,7 +112,8 @@ namespace WinApp
             tvRssList.Nodes.Clear();
             // The order of these images fixes their indices: 0 is the file icon, 1 the feed icon
             // and 2 the loading icon. CreateChildNode and SetGettingRssNews refer to them by
-            // number.
+            // number. The images of the previous load are dropped first.
+            _imgList.Images.Clear();
             _imgList.Images.Add(Image.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("WinApp.Content.file.ico")));
             _imgList.Images.Add(Image.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("WinApp.Content.feedico.gif")));
             _imgList.Images.Add(Image.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("WinApp.Content.loading.gif")));
@@ -124,6 +125,7 @@ namespace WinApp
             tnParent.Expand();
             CreateChildNode(tnParent, _FormPar.RssCatalogList, _FormPar.RssUrlList);
             tvRssList.Nodes.Add(tnParent);
+            tvRssList.NodeMouseClick -= RssUrlTree_Click;//重新加载时不重复订阅
             tvRssList.NodeMouseClick += new TreeNodeMouseClickEventHandler(RssUrlTree_Click);
         }
         /// <summary>
@@ -548,6 +550,8 @@ namespace WinApp
                 _RssForm.FormBorderStyle = FormBorderStyle.None;
                 try
                 {
+                    //释放被替换的文章窗体
+                    foreach (Control old in plContainer.Controls.Cast<Control>().Where(c => c != _RssForm).ToList()) old.Dispose();
                     plContainer.Controls.Clear();
                     plContainer.Controls.Add(_RssForm);
                 }

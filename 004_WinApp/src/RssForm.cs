@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Web.UI.WebControls;
 using System.Windows.Forms;
 using LrdComm.Helper; //调用Cache缓存类
@@ -39,6 +40,11 @@ namespace WinApp
         /// RSS文章列表搜索
         /// </summary>
         List<RssArticleModel> _ArticleSearchList = new List<RssArticleModel>();
+
+        /// <summary>
+        /// 当前显示的文章列表（全部文章或搜索结果），翻页时重绑
+        /// </summary>
+        List<RssArticleModel> _ShowArticleList;
 
         /// <summary>
         /// RSS总共数量
@@ -261,8 +267,8 @@ namespace WinApp
             // existing rows are not inserted a second time.
             _RssArticleBLL.Add(newAdd);//增加文章到数据库
 
-            // This counts every fetched article, not the newAdd list, so the "new articles" figure
-            // in the status text is the fetch size.
+            // Merge has already removed the stored articles from getRssArticle, so this is the
+            // number of new articles in the status text.
             _NewAddCout = getRssArticle.Count;
             _RssArticleList = (List<RssArticleModel>)mergeRss;//赋值
             _RsswsTotalCount = _RssArticleList.Count;
@@ -284,6 +290,10 @@ namespace WinApp
         {
             //设置界面状态
             SetGetRssButtonIsBusy(false);
+            if (e.Error != null)//抓取出错（如地址不可用）
+            {
+                labLoading.Text = "加载失败，RSS地址可能不可用：" + e.Error.Message;
+            }
         }
         /// <summary>
         /// 设置界面状态
@@ -335,6 +345,7 @@ namespace WinApp
         {
             ListView lvRss = new ListView();
             lvRss = _lvRssList;
+            _ShowArticleList = dataList;
 
             // Clear removes the columns as well as the rows, so the headers are added again on
             // every rebind; an empty list leaves the view with no columns at all.
@@ -353,9 +364,9 @@ namespace WinApp
                 int p_pageTotalLine = dataList.Count > _pageSize ? _pageSize : dataList.Count;//每页的总行数
                 int startNum = (_pageIndex - 1) * _pageSize;//起始行数
                 int endNum = startNum + p_pageTotalLine;//结束行数
-                // The upper bound is clamped to _RssArticleList.Count even when dataList is the
+                // The upper bound is clamped to the count of the list being bound, which may be the
                 // search result.
-                endNum = endNum < _RssArticleList.Count ? endNum : _RssArticleList.Count;
+                endNum = endNum < dataList.Count ? endNum : dataList.Count;
                 for (int i = startNum; i < endNum; i++)
                 {
                     ListViewItem item = new ListViewItem();
@@ -380,10 +391,10 @@ namespace WinApp
         /// <param name="e"></param>
         private void PageChanged(object sender, EventArgs e)
         {
-            // PageChanged always rebinds the full article list, so paging after a search shows the
-            // unfiltered articles.
+            // PageChanged rebinds the list shown last, so paging after a search stays within the
+            // search results.
             _pageIndex = pagerRssList.PageIndex;
-            ReSetRssViewList(_RssArticleList);
+            ReSetRssViewList(_ShowArticleList);
         }
 
         /// <summary>
@@ -395,7 +406,7 @@ namespace WinApp
             //系统浏览器
             ListItem lis = (ListItem)cbOpenBrowser.SelectedItem;
 
-            string browserPath = lis.Value;
+            string browserPath = lis == null ? "" : lis.Value;//没有浏览器时启动失败，链接被复制
             // Registry-style browser paths can be quoted, and Process.Start needs the bare file
             // name.
             browserPath = browserPath.Replace("\"", "");//清除path中的"
@@ -405,7 +416,9 @@ namespace WinApp
                 // If the browser fails to start, the link is copied to the clipboard instead. The
                 // clipboard call can also throw, for example when another process holds it, which
                 // is why it has its own catch.
-                Process.Start(browserPath, url);
+                // The link is passed as one quoted argument; quotes and the backslashes before them
+                // are escaped by the command-line rules.
+                Process.Start(browserPath, "\"" + Regex.Replace(Regex.Replace(url, @"(\\*)""", @"$1$1\"""), @"(\\+)$", "$1$1") + "\"");
             }
             catch (Exception)
             {
@@ -442,11 +455,11 @@ namespace WinApp
                 MessageBox.Show("请先获取RSS文章");
                 return;
             }
-            _ArticleSearchList.Clear();//清空查询列表
+            _ArticleSearchList = new List<RssArticleModel>();//新的查询列表，不改动正在显示的结果
             for (int i = 0; i < _RssArticleList.Count; i++)
             {
                 // The match uses String.Contains, which is an ordinal, case-sensitive comparison.
-                if (_RssArticleList[i].ArticleTitle.Contains(searchKey))
+                if (_RssArticleList[i].ArticleTitle != null && _RssArticleList[i].ArticleTitle.Contains(searchKey))
                 {
                     // Each match is copied into a new model, so the search list does not share
                     // instances with the main list.

@@ -14,6 +14,8 @@ namespace RssReader.Tests
         protected DatabaseTest()
         {
             File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RssReader.db"));
+            // The first feed of every test has ID 1, and the reader caches its articles for the process.
+            LrdComm.Helper.Cache.RemoveOneCache("rss1");
         }
     }
 }
