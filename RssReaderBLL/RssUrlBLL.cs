@@ -79,7 +79,7 @@ namespace RssReaderBLL
             return RssUrlDAL.Delete(list);
         }
 
-        public bool IsExit(string rssUrl)
+        public bool IsExist(string rssUrl)
         {
             // An empty address is reported as already existing, so callers checking for duplicates
             // refuse it.
@@ -87,19 +87,19 @@ namespace RssReaderBLL
             {
                 return true;
             }
-            return RssUrlDAL.IsExit(rssUrl);
+            return RssUrlDAL.IsExist(rssUrl);
         }
 
         /// <summary>
         /// 判断RSS地址是否存在 编辑时排除自己
         /// </summary>
-        public bool IsExit(string rssUrl, int myselfID)
+        public bool IsExist(string rssUrl, int myselfID)
         {
             // ID 0 means a feed not yet saved, so there is no own record to exclude and the plain
             // existence check is used.
             if (myselfID == 0)
             {
-                return IsExit(rssUrl);
+                return IsExist(rssUrl);
             }
             if (String.IsNullOrEmpty(rssUrl))
             {
@@ -107,7 +107,7 @@ namespace RssReaderBLL
             }
             // Excludes the record with myselfID so saving an unchanged address during editing is
             // not flagged as a duplicate.
-            return RssUrlDAL.IsExit(rssUrl, myselfID);
+            return RssUrlDAL.IsExist(rssUrl, myselfID);
         }
     }
 }

@@ -211,7 +211,7 @@ namespace RssReaderDAL
         /// </summary>
         /// <param name="rssUrl"></param>
         /// <returns></returns>
-        public static bool IsExit(string rssUrl)
+        public static bool IsExist(string rssUrl)
         {
             // An exact match on RssUrl, so a differing case or trailing slash counts as a
             // different address.
@@ -234,7 +234,7 @@ namespace RssReaderDAL
         /// <param name="rssUrl"></param>
         /// <param name="myselfID"></param>
         /// <returns></returns>
-        public static bool IsExit(string rssUrl,int myselfID)
+        public static bool IsExist(string rssUrl,int myselfID)
         {
             // Excludes the row being edited. Saving an address unchanged then does not report it
             // as a duplicate of itself.

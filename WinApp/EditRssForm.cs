@@ -62,7 +62,7 @@ namespace WinApp
                 return;
             }
             rss.OrderInt = orderInt;
-            if (_RssUrlBLL.IsExit(rss.RssUrl, _ID))
+            if (_RssUrlBLL.IsExist(rss.RssUrl, _ID))
             {
                 MessageBox.Show("该RSS地址已存在");
                 return;

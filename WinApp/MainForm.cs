@@ -73,7 +73,7 @@ namespace WinApp
         {
             InitRssTree();
             InitRssUrlList();
-            InitAbstruct();
+            InitAbout();
             dgvRssUrlList.DataBindingComplete += dgvRssUrlList_DataBindingComplete;
         }
 
@@ -207,7 +207,7 @@ namespace WinApp
         /// <summary>
         /// 初始化关于
         /// </summary>
-        private void InitAbstruct()
+        private void InitAbout()
         {
             StringBuilder sb = new StringBuilder();
             sb.AppendLine("google reader被封了  所以只能自力更生");

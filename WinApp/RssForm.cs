@@ -49,7 +49,7 @@ namespace WinApp
         /// <summary>
         /// RSS总共数量
         /// </summary>
-        int _RsswsTotalCount;
+        int _RssTotalCount;
         /// <summary>
         /// 抓取的文章数量
         /// </summary>
@@ -57,7 +57,7 @@ namespace WinApp
         /// <summary>
         /// 新增加的文章数量
         /// </summary>
-        int _NewAddCout;
+        int _NewAddCount;
 
         /// <summary>
         /// 分页使用，每页文章数，固定不改
@@ -104,7 +104,7 @@ namespace WinApp
             }
             // A null result from the database leaves the total at 0, which makes the pager show
             // zero pages.
-            _RsswsTotalCount = _RssArticleList == null ? 0 : _RssArticleList.Count;
+            _RssTotalCount = _RssArticleList == null ? 0 : _RssArticleList.Count;
     
             Init();//绑定
         }
@@ -269,9 +269,9 @@ namespace WinApp
 
             // Merge has already removed the stored articles from getRssArticle, so this is the
             // number of new articles in the status text.
-            _NewAddCout = getRssArticle.Count;
+            _NewAddCount = getRssArticle.Count;
             _RssArticleList = (List<RssArticleModel>)mergeRss;//赋值
-            _RsswsTotalCount = _RssArticleList.Count;
+            _RssTotalCount = _RssArticleList.Count;
             sw.Stop();
             _ts = sw.Elapsed;//获取计算的总时间
             // The cache is refreshed with the merged list before binding, so a form opened later
@@ -279,7 +279,7 @@ namespace WinApp
             SetCach();//设置缓存
             // The controls belong to the UI thread, so binding is routed through AsyncBindRss
             // rather than done here.
-            AsyncBindRss(_RssArticleList, _RsswsTotalCount);//列绑定定
+            AsyncBindRss(_RssArticleList, _RssTotalCount);//列绑定定
         }
         /// <summary>
         /// 加载文章完毕，设置界面状态
@@ -311,7 +311,7 @@ namespace WinApp
             {
                 // _ts is a TimeSpan, so it prints as hh:mm:ss.fffffff, not as a plain number of
                 // seconds.
-                labLoading.Text = "加载完成，获取新文章" + _NewAddCout.ToString() + "篇,共耗时" + _ts.ToString() + "秒";
+                labLoading.Text = "加载完成，获取新文章" + _NewAddCount.ToString() + "篇,共耗时" + _ts.ToString() + "秒";
                 btnGetNewest.Enabled = true;
             }
         }
@@ -379,7 +379,7 @@ namespace WinApp
                 }
             }
             //设置分页属性
-            pagerRssList.PageCount = _RsswsTotalCount % _pageSize == 0 ? _RsswsTotalCount / _pageSize : _RsswsTotalCount / _pageSize + 1;
+            pagerRssList.PageCount = _RssTotalCount % _pageSize == 0 ? _RssTotalCount / _pageSize : _RssTotalCount / _pageSize + 1;
             pagerRssList.PageIndex = _pageIndex;
             pagerRssList.PageSize = _pageSize;
         }
@@ -480,10 +480,10 @@ namespace WinApp
             {
                 // A search replaces the total count and resets to page 1 so the pager fits the
                 // result set.
-                _RsswsTotalCount = _ArticleSearchList.Count;
+                _RssTotalCount = _ArticleSearchList.Count;
                 _pageIndex = 1;//改为第一页
                 ReSetRssViewList(_ArticleSearchList);
-                labLoading.Text = string.Format("从{2}篇文章中搜索到与“{1}”相关的文章{0}篇", _RsswsTotalCount.ToString(), searchKey, _RssArticleList.Count.ToString());
+                labLoading.Text = string.Format("从{2}篇文章中搜索到与“{1}”相关的文章{0}篇", _RssTotalCount.ToString(), searchKey, _RssArticleList.Count.ToString());
             }
             else
             {
@@ -520,7 +520,7 @@ namespace WinApp
             {
                 MessageBox.Show("清除成功");
                 _RssArticleList = (List<RssArticleModel>)_RssArticleBLL.Get(_RssUrlModel.ID);
-                _RsswsTotalCount = _RssArticleList.Count;
+                _RssTotalCount = _RssArticleList.Count;
                 ReSetRssViewList(_RssArticleList);
                 RemoveCach();//清除文章缓存
             }

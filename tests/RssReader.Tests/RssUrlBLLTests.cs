@@ -51,10 +51,10 @@ namespace RssReader.Tests
         {
             int a = AddFeed("a", "http://127.0.0.1/a.xml");
             int b = AddFeed("b", "http://127.0.0.1/b.xml");
-            Assert.True(_bll.IsExit("http://127.0.0.1/a.xml", 0));
-            Assert.False(_bll.IsExit("http://127.0.0.1/a.xml", a));
-            Assert.True(_bll.IsExit("http://127.0.0.1/a.xml", b));
-            Assert.False(_bll.IsExit("http://127.0.0.1/new.xml", 0));
+            Assert.True(_bll.IsExist("http://127.0.0.1/a.xml", 0));
+            Assert.False(_bll.IsExist("http://127.0.0.1/a.xml", a));
+            Assert.True(_bll.IsExist("http://127.0.0.1/a.xml", b));
+            Assert.False(_bll.IsExist("http://127.0.0.1/new.xml", 0));
         }
 
         [Fact]
