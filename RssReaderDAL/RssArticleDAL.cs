@@ -42,7 +42,7 @@ namespace RssReaderDAL
                     return list;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }
@@ -81,7 +81,7 @@ namespace RssReaderDAL
                     return list;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }
@@ -185,7 +185,7 @@ namespace RssReaderDAL
             new SQLiteParameter("@RssID",id),
             };
             // The row count is discarded. True is returned whether or not any article existed.
-            int result = SQLiteHelper.ExecuteSql(sql, parameter);
+            SQLiteHelper.ExecuteSql(sql, parameter);
             return true;
         }
 

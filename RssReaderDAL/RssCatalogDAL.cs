@@ -45,7 +45,7 @@ namespace RssReaderDAL
                     return catalogList;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }
@@ -79,7 +79,7 @@ namespace RssReaderDAL
                     return catalogList;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }
@@ -172,7 +172,7 @@ namespace RssReaderDAL
             new SQLiteParameter("@ID",id),
             };
             // The row count is ignored, so this reports true even when nothing matched.
-            int result = SQLiteHelper.ExecuteSql(sql, parameter);
+            SQLiteHelper.ExecuteSql(sql, parameter);
             return true;
         }
         #endregion

@@ -57,7 +57,7 @@ namespace RssReaderDAL
                     return list;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }
@@ -98,7 +98,7 @@ namespace RssReaderDAL
                     return list;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }
@@ -202,7 +202,7 @@ namespace RssReaderDAL
             new SQLiteParameter("@ID",id),
             };
             // The affected-row count is discarded. True is returned even when no row had this ID.
-            int result = SQLiteHelper.ExecuteSql(sql, parameter);
+            SQLiteHelper.ExecuteSql(sql, parameter);
             return true;
         }
 

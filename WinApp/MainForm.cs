@@ -119,9 +119,8 @@ namespace WinApp
             _imgList.Images.Add(Image.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("WinApp.Content.loading.gif")));
             tvRssList.ImageList = _imgList;
             TreeNode tnParent = new TreeNode();
-            RssCatalogMoudel rcm = new RssCatalogMoudel();
             tnParent.Text = "我的RSS";
-            tnParent.Tag = rcm;
+            tnParent.Tag = new RssCatalogMoudel();
             tnParent.Expand();
             CreateChildNode(tnParent, _FormPar.RssCatalogList, _FormPar.RssUrlList);
             tvRssList.Nodes.Add(tnParent);
@@ -189,9 +188,8 @@ namespace WinApp
         private void InitRssUrlList()
         {
             _RssUrlListPageIndex = 1;
-            var RssUrlList = _FormPar.RssUrlList;
             // A null list counts as zero feeds, which gives zero pages.
-            _RssUrlListTotalCount = RssUrlList != null ? RssUrlList.Count : 0;
+            _RssUrlListTotalCount = _FormPar.RssUrlList != null ? _FormPar.RssUrlList.Count : 0;
             RssUrlGetPage(_RssUrlListPageIndex, _RssUrlListPageSize);
         }
         /// <summary>
@@ -298,7 +296,7 @@ namespace WinApp
                 {
                     for (int i = 0; i < dgvRssUrlList.Rows.Count; i++)
                     {
-                        (dgvRssUrlList.Rows[i].Cells["Column1"] as DataGridViewCheckBoxCell).Selected = false;
+                        dgvRssUrlList.Rows[i].Cells["Column1"].Selected = false;
                     }
                 }
             }
@@ -396,10 +394,9 @@ namespace WinApp
         private void dgvRssUrlList_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
             if (e.RowIndex < 0) { return; }
-            int columindex = e.ColumnIndex;
             int id = 0;
             int.TryParse(dgvRssUrlList.Rows[e.RowIndex].Cells["ID"].Value.ToString(), out id);
-            switch (columindex)
+            switch (e.ColumnIndex)
             {
                 // These cases match the column's position in the Columns.AddRange call: 7 is Edit,
                 // 8 is Delete and 9 is Clear. ColumnIndex does not change when the user drags
@@ -541,8 +538,7 @@ namespace WinApp
             }
             else
             {
-                Control plContainer;
-                plContainer = RssSplitContainer.Panel2;
+                Control plContainer = RssSplitContainer.Panel2;
                 // A Form must have TopLevel set to false before it can be added to another
                 // control's Controls collection.
                 _RssForm.TopLevel = false;

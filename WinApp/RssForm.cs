@@ -129,9 +129,7 @@ namespace WinApp
         /// </summary>
         private void InitOpenBrowser()
         {
-            IList<LrdComm.Helper.Moudel.Browser> list = new List<LrdComm.Helper.Moudel.Browser>();
-            LrdComm.Helper.Browser lrdBrowser = new LrdComm.Helper.Browser();
-            list = lrdBrowser.GetBrowserPath();//获取已安装浏览器
+            IList<LrdComm.Helper.Moudel.Browser> list = new LrdComm.Helper.Browser().GetBrowserPath();//获取已安装浏览器
 
             if (list != null && list.Count > 0)
             {
@@ -255,13 +253,12 @@ namespace WinApp
             Stopwatch sw = new Stopwatch();
             sw.Start();//计时器开始
 
-            IList<RssArticleModel> getRssArticle = null;
             // This runs on the background thread. The fetch must come before Merge, because Merge
             // decides which fetched articles are new against the list held in memory.
-            getRssArticle = _RssArticleBLL.GetWebArticle(_RssUrlModel.RssUrl, _RssUrlModel.ID);//获取文章
+            IList<RssArticleModel> getRssArticle = _RssArticleBLL.GetWebArticle(_RssUrlModel.RssUrl, _RssUrlModel.ID);//获取文章
             _GetCount = getRssArticle.Count;//记录抓取的文章数
-            IList<RssArticleModel> newAdd = new List<RssArticleModel>();//新增文章
-            int newMerge = 0;
+            IList<RssArticleModel> newAdd;//新增文章
+            int newMerge;
             IList<RssArticleModel> mergeRss = _RssArticleBLL.Merge(getRssArticle, _RssArticleList, out newMerge, out newAdd);//合并现有文章列表和刚抓取的文章列表
             // Only the articles that Merge reports as new are written to the database, so the
             // existing rows are not inserted a second time.
@@ -343,21 +340,19 @@ namespace WinApp
         /// <param name="dataList"></param>
         private void ReSetRssViewList(List<RssArticleModel> dataList)
         {
-            ListView lvRss = new ListView();
-            lvRss = _lvRssList;
             _ShowArticleList = dataList;
 
             // Clear removes the columns as well as the rows, so the headers are added again on
             // every rebind; an empty list leaves the view with no columns at all.
-            lvRss.Clear();//清空
+            _lvRssList.Clear();//清空
             if (dataList != null && dataList.Count > 0)
             {
                 //表头
-                lvRss.Columns.Add("序号", 70, HorizontalAlignment.Center);
-                lvRss.Columns.Add("标题", 300, HorizontalAlignment.Center);
-                lvRss.Columns.Add("链接", 250, HorizontalAlignment.Center);
-                lvRss.Columns.Add("时间", 150, HorizontalAlignment.Center);
-                lvRss.Visible = true;
+                _lvRssList.Columns.Add("序号", 70, HorizontalAlignment.Center);
+                _lvRssList.Columns.Add("标题", 300, HorizontalAlignment.Center);
+                _lvRssList.Columns.Add("链接", 250, HorizontalAlignment.Center);
+                _lvRssList.Columns.Add("时间", 150, HorizontalAlignment.Center);
+                _lvRssList.Visible = true;
 
                 // Worked example: with 40 items and page 3, the range is start 34 to end 51,
                 // clamped to 40, which shows rows 35 through 40.
@@ -375,7 +370,7 @@ namespace WinApp
                     item.SubItems.Add(dataList[i].ArticleTitle);
                     item.SubItems.Add(dataList[i].ArticleUrl);
                     item.SubItems.Add(dataList[i].ArticleCreateTime.ToString("yyyy-MM-dd HH:mm:ss"));
-                    lvRss.Items.Add(item);
+                    _lvRssList.Items.Add(item);
                 }
             }
             //设置分页属性
