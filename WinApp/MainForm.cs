@@ -12,6 +12,7 @@ using System.Windows.Forms;
 using LrdComm.Helper;
 using RssReaderBLL;
 using RssReaderModel;
+using WinApp.Config;
 
 namespace WinApp
 {
@@ -238,8 +239,8 @@ namespace WinApp
             tb.ScrollBars = ScrollBars.Vertical;
             tb.Width = tabControl1.Width - 5;
             tb.Height = tabControl1.Height - 1;
-            // Tab page 2 is the About tab. The box is sized once from tabControl1 at construction.
-            tb.Parent = tabControl1.TabPages[2];
+            // tabPage3 is the About tab. The box is sized once from tabControl1 at construction.
+            tb.Parent = tabPage3;
         }
 
         /// <summary>
@@ -625,14 +626,14 @@ namespace WinApp
             // The file goes to the process working directory, which need not be the executable's
             // folder. Each line is the name, five spaces, then the address. An empty list still
             // writes an empty file.
-            _outputResult = FileIO.Write(Environment.CurrentDirectory, "rss.txt", new string[] { sb.ToString() });
+            _outputResult = FileIO.Write(Environment.CurrentDirectory, SoftInfo.RssOutputName, new string[] { sb.ToString() });
             if (_outputResult)
             {
                 try
                 {
                     // If Notepad cannot be started, the export is reported as failed even though
                     // the file was written.
-                    Process.Start("notepad.exe", Environment.CurrentDirectory + "\\rss.txt");
+                    Process.Start("notepad.exe", Environment.CurrentDirectory + "\\" + SoftInfo.RssOutputName);
                 }
                 catch
                 {

@@ -196,9 +196,9 @@ namespace WinApp
         }
         private void _lvRssList_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // Enter (character 13) opens the article only when a row is selected, because
+            // Enter opens the article only when a row is selected, because
             // GetOpenUrl reads the first selected item.
-            if (_RssArticleList != null && _RssArticleList.Count > 0 && _lvRssList.SelectedItems.Count > 0 && (e.KeyChar == (char)13))
+            if (_RssArticleList != null && _RssArticleList.Count > 0 && _lvRssList.SelectedItems.Count > 0 && (e.KeyChar == (char)Keys.Enter))
             {
                 OpenUrl(GetOpenUrl());
             }
